@@ -1,5 +1,9 @@
+using System;
 using System.ComponentModel;
+using System.Net.Http;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 using Plugin.Connectivity;
 using Plugin.Connectivity.Abstractions;
 
@@ -15,7 +19,9 @@ namespace TvSeries.Services
         private bool _hasError;
         private string _errorMessage;
 
-        public readonly string ServiceAddress = "http://www.omdbapi.com/";
+        private static readonly HttpClient Client = new HttpClient();
+
+        public readonly string ServiceAddress = Environment.GetEnvironmentVariable("OMDB_ADDRESS") ?? "http://www.omdbapi.com/";
         public BaseService()
         {
             CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
@@ -68,6 +74,29 @@ namespace TvSeries.Services
             }
         }
 
+
+        /// <summary>
+        /// Asks OMDb with the query and reads the answer as T. A failed call or an answer of
+        /// "Response":"False" sets HasError and ErrorMessage and gives an empty T.
+        /// </summary>
+        protected async Task<T> GetAsync<T>(string query) where T : new()
+        {
+            try
+            {
+                var json = JObject.Parse(await Client.GetStringAsync(ServiceAddress + query).ConfigureAwait(false));
+                if ((string)json["Response"] == "False")
+                    throw new InvalidOperationException((string)json["Error"]);
+
+                HasError = false;
+                return json.ToObject<T>();
+            }
+            catch (Exception e)
+            {
+                ErrorMessage = e.Message;
+                HasError = true;
+                return new T();
+            }
+        }
 
         public event PropertyChangedEventHandler PropertyChanged;
 

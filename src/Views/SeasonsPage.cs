@@ -9,6 +9,8 @@ namespace TvSeries.Views
             InitializeComponent();
             // Pages pushed from here show a back button without text.
             NavigationPage.SetBackButtonTitle(this, "");
+
+            InitToolbar();
         }
 
         /// <summary>

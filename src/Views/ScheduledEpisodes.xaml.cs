@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace TvSeries.Views
+{
+	public partial class ScheduledEpisodes : ContentPage
+	{
+		public ScheduledEpisodes()
+		{
+			InitializeComponent();
+		}
+	}
+}
