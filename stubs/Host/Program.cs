@@ -4,7 +4,6 @@
 // TemplatedItems, as a renderer would. The tests start the app through the same set-up.
 // Usage: Host [--omdb]   (--omdb also starts the OMDb stand-in and points OMDB_ADDRESS at it)
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
