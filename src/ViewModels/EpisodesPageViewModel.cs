@@ -72,6 +72,7 @@ namespace TvSeries.ViewModels
 			}
 
 			MarkWatched();
+			RecordSeason();
 		}
 
 		void MarkSeasonAsWatched(List<EpisodeDetails> items)
@@ -95,6 +96,7 @@ namespace TvSeries.ViewModels
 				// One service call per season, so season 5 means five GetEpisodes calls.
 				var episodes = _showService.GetEpisodes(_showId, i.ToString());
 				MarkSeasonAsWatched(episodes);
+				Settings.AddSeason(new SeasonModel { Title = $"Season {i}", SeasonId = i.ToString(), ShowId = _showId, TotalEpisodes = episodes.Count, WatchedEpisodes = episodes.Count });
 			}
 		}
 

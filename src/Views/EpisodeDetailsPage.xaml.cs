@@ -18,7 +18,7 @@ namespace TvSeries.Views
         /// </summary>
         void Switch_Toggled(object sender, ToggledEventArgs e)
         {
-            if (sender is BindableObject && BindingContext is EpisodeDetailsPageViewModel)
+            if (sender is BindableObject && BindingContext is EpisodesPageViewModel)
             {
                 var element = (sender as BindableObject).BindingContext;
 

@@ -75,7 +75,7 @@ namespace TvSeries.Tests
         }
 
         [Fact]
-        public void AllPreviousSeasonsAreMarked()
+        public void MarkingSeasonsStoresMarksAndSummaries()
         {
             var app = TestApp.Start(TestApp.HarborLights);
             var page = OpenSeason(app, 2);
@@ -84,6 +84,15 @@ namespace TvSeries.Tests
 
             Assert.Equal(6, Watched().Length);
             Assert.All(Watched(), id => Assert.DoesNotContain("s3", id));
+            app.MainPage.SendBackButtonPressed();
+            var seasons = (SeasonsPageViewModel)TestApp.Top(app).BindingContext;
+            Assert.Equal(new[] { "Watched 3 of 3", "Watched 3 of 3", "Not watched" }, seasons.Seasons.Select(s => s.Status));
+
+            // Rows that a renderer has not made yet (off screen) record nothing themselves.
+            TestApp.TapRow(TestApp.Top(app), 2);
+            AnswerSheet("Only this season", () => TestApp.Click(TestApp.Top(app), "Mark season as watched"));
+            app.MainPage.SendBackButtonPressed();
+            Assert.Equal("Watched 2 of 2", seasons.Seasons[2].Status);
         }
 
         [Fact]
