@@ -151,9 +151,7 @@ namespace TvSeries.ViewModels
 
 				Title = $"Season {_seasonId}";
 
-				var data = _showService.GetEpisodes(_showId, _seasonId);
-
-				episodes = data;
+				episodes = _showService.GetEpisodes(_showId, _seasonId);
 				FineTune(episodes);
 			}
 		}
