@@ -82,10 +82,10 @@ namespace TvSeries.ViewModels
 		{
 			// Resolved on each call; with no registered implementation the reminder is skipped,
 			// but the line after still runs.
-			INotificationService  _notificationService = DependencyService.Get<INotificationService>();
-			if (_notificationService != null)
+			INotificationService notificationService = DependencyService.Get<INotificationService>();
+			if (notificationService != null)
 			{
-				_notificationService.SetReminderNotification(DateTime.Now.AddSeconds(5), "id", "Show Name", "New Episode", 666);
+				notificationService.SetReminderNotification(DateTime.Now.AddSeconds(5), "id", "Show Name", "New Episode", 666);
 			}
 
 			SchedulerHelper.ScheduledEpisode(Settings.GetScheduledEpisodes().FirstOrDefault(t => t.Title.Contains("7.6")));
