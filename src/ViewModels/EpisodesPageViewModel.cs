@@ -161,7 +161,7 @@ namespace TvSeries.ViewModels
 			foreach (var item in result)
 			{
 				// Changes the item in place, so an episode number "3" becomes "Episode: 3".
-				item.Episode = $"Episode: " + item.Episode;
+				item.Episode = "Episode: " + item.Episode;
 			}
 		}
 

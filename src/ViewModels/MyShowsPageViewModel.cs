@@ -110,7 +110,7 @@ namespace TvSeries.ViewModels
 				var show = new ShowModel()
 				{
 					imdbID = i.ToString(),
-					Poster = string.Format($"http://sample-images.example/Images/imageSmall{i}.png"),
+					Poster = $"http://sample-images.example/Images/imageSmall{i}.png",
 					Title = "Sample Show " + i.ToString(),
 					Year = "2017",
 					totalSeasons = 9
